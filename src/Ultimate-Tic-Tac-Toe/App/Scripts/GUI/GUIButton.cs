@@ -23,14 +23,20 @@ public class GUIButton : MonoBehaviour
         GameManager.instance.currentMove = new List<int> { 0 };
         GameManager.instance.previousTile = -1;
         GameManager.instance.previousCell = -1;
+        UpdateBoard?.Invoke();
+        MovesListManager.UpdateMoves?.Invoke();
     }
 
     public void RotateBoard()
     {
+        GameManager.instance.board.Remap(new int[] { 2, 5, 8, 1, 4, 7, 0, 3, 6, 9 }); // a quarter turn clockwise
+        UpdateBoard?.Invoke();
     }
 
     public void ReflectBoard()
     {
+        GameManager.instance.board.Remap(new int[] { 2, 1, 0, 5, 4, 3, 8, 7, 6, 9 }); // left to right
+        UpdateBoard?.Invoke();
     }
 
     public void FirstMove()

@@ -47,7 +47,7 @@ public class Board
 
     public Board()
     {
-        board = new int[Enum.GetValues(typeof(PosValue)).Length - 1]; // all zero (not won, spaces are blank)
+        board = new int[Enum.GetValues(typeof(PosValue)).Length]; // all zero (not won, spaces are blank)
         isPlayerWhite = true; // white player
         currentTile = 9;
         editValue = 0;
@@ -233,6 +233,21 @@ public class Board
             return false;
         }
         return true;
+    }
+
+    public void Remap(int[] map)
+    {
+        // moves each tile and each cell to map[index]; map[9] is 9, so won tiles and the big board move along
+        int[] remapped = new int[board.Length];
+        for (int tile = 0; tile < board.Length; tile++)
+        {
+            for (int cell = 0; cell < POS.Length; cell++)
+            {
+                remapped[map[tile]] += (int)GetBit(tile, cell) * (int)POS[map[cell]];
+            }
+        }
+        board = remapped;
+        currentTile = map[currentTile];
     }
 
     public Board Clone()

@@ -310,26 +310,26 @@ public class MoveNode
                     ply++;
                     break;
                 case 2:
-                    moves.Append("{" + PrintAllMoves(currentNode.nextMoves[1], 0, ply) + "} ");
                     if (ply % 2 == 0)
                     {
                         moves.Append((ply / 2) + ". ");
                     }
                     moves.Append(currentNode.PrintMove() + " ");
+                    moves.Append("{" + PrintAllMoves(currentNode.nextMoves[1], 0, ply + 1) + "} ");
                     currentNode = currentNode.NextMove();
                     ply++;
                     break;
                 default:
-                    for(int i = 1; i < currentNode.nextMoves.Count; i++)
-                    {
-                        moves.Append("\n" + PrintAllMoves(currentNode.nextMoves[i], indent + 1, ply));
-                    }
-                    moves.Append("\n");
                     if (ply % 2 == 0)
                     {
                         moves.Append((ply / 2) + ". ");
                     }
                     moves.Append(currentNode.PrintMove() + " ");
+                    for(int i = 1; i < currentNode.nextMoves.Count; i++)
+                    {
+                        moves.Append("\n" + PrintAllMoves(currentNode.nextMoves[i], indent + 1, ply + 1));
+                    }
+                    moves.Append("\n");
                     currentNode = currentNode.NextMove();
                     ply++;
                     break;

@@ -73,7 +73,7 @@ public class BoardButton : MonoBehaviour
                 Update += UpdateHighlight;
                 Update?.Invoke();
                 GameManager.instance.game.moves.LastMove().AddMove(coord[0], coord[1], GameManager.instance.board.Clone(), properties);
-                GameManager.instance.currentMove[0]++;
+                GameManager.instance.currentMove = GameManager.instance.game.moves.LastMove().GetPosition();
                 MovesListManager.UpdateMoves?.Invoke();
                 break;
             case GameManager.BoardState.ANALYSIS:
