@@ -97,7 +97,7 @@ public class GameScene
         {
             cells[tile, number].OnButtonPush();
         }
-        else if (words.Length == 1 && buttons.ContainsKey(words[0]) && Input.keysHeld.Count == 0)
+        else if (words.Length == 1 && buttons.ContainsKey(words[0]))
         {
             buttons[words[0]]();
         }
@@ -147,9 +147,10 @@ public class GameScene
             {
                 playable.Add(tile.ToString());
             }
-            if (Shown(wonTiles[tile]) != null)
+            string winner = Shown(wonTiles[tile]);
+            if (winner != null)
             {
-                won.Add(tile + " " + Shown(wonTiles[tile]));
+                won.Add(tile + " " + winner);
             }
         }
         screen.AppendLine("tiles to play in: " + string.Join(" ", playable));
