@@ -24,6 +24,7 @@ public class GameScene
         UnityEngine.SceneManagement.SceneManager.LoadScene("Game");
         GameObject gameManager = new GameObject("GameManager", typeof(GameManager));
         GameObject sceneManager = new GameObject("SceneManager", typeof(SceneManager));
+        sceneManager.GetComponent<SceneManager>().currentScene = ""; // as the scene serializes a string left blank
         GameObject spriteManager = new GameObject("SpriteManager", typeof(SpriteManager));
         SpriteManager sprites = spriteManager.GetComponent<SpriteManager>();
         sprites.x = new Sprite { name = "X" };

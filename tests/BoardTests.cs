@@ -15,6 +15,8 @@ public class BoardTests
         }
 
         Assert.Equal("1. c:c nw 2. c", move.PrintAllMoves());
+        MoveNode reply = move.FirstMove().AddMove(4, 8, board.Clone(), MoveNode.MoveProperties.NONE, move.GetPosition());
+        Assert.Same(move, reply.PreviousMove()); // added by its position from the first node
         Assert.Equal(Board.Player.BLACK, board.GetBit(4, 0));
     }
 

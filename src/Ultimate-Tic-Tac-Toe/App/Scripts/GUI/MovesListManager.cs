@@ -12,6 +12,11 @@ public class MovesListManager : MonoBehaviour
         UpdateMoves += UpdateMovesList;
     }
 
+    void OnDestroy()
+    {
+        UpdateMoves -= UpdateMovesList;
+    }
+
     private void UpdateMovesList()
     {
         movesList.text = GameManager.instance.game.moves.PrintAllMoves();

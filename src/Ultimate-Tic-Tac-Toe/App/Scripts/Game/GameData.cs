@@ -180,7 +180,7 @@ public class MoveNode
             }
         }
 
-        MoveNode addMove = new MoveNode() { tile = tile, cell = cell, board = board, properties = properties, previousMove = this };
+        MoveNode addMove = new MoveNode() { tile = tile, cell = cell, board = board, properties = properties, previousMove = parent };
 
         if (position.Count > 0)
         {

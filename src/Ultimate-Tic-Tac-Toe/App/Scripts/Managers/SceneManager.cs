@@ -22,7 +22,7 @@ public class SceneManager : MonoBehaviour
         // Don't destroy on load, makes this object persist through new scenes
         DontDestroyOnLoad(this);
 
-        if (currentScene == null)
+        if (string.IsNullOrEmpty(currentScene))
         {
             currentScene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
         }
