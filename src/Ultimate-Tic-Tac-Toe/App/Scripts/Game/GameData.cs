@@ -33,7 +33,7 @@ public class MoveNode
     public int cell;
     public Board board;
     public MoveProperties properties;
-    public static int pleaseDontFuckUp = 0;
+    public static int printedMoves = 0;
 
     [Flags]
     public enum MoveProperties
@@ -276,7 +276,7 @@ public class MoveNode
             {
                 fullMove.Append("\n");
             }
-            pleaseDontFuckUp = 0;
+            printedMoves = 0;
             fullMove.Append(PrintAllMoves(FirstMove().nextMoves[i], 0, 2));
         }
 
@@ -296,7 +296,7 @@ public class MoveNode
         {
             moves.Append((ply / 2) + "... ");
         }
-        while (currentNode.nextMoves.Count > 0 && pleaseDontFuckUp <= 100)
+        while (currentNode.nextMoves.Count > 0 && printedMoves <= 100)
         {
             switch (currentNode.nextMoves.Count)
             {
@@ -334,7 +334,7 @@ public class MoveNode
                     ply++;
                     break;
             }
-            pleaseDontFuckUp++;
+            printedMoves++;
         }
 
         if (ply % 2 == 0)
