@@ -8,7 +8,7 @@ public class BoardButton : MonoBehaviour
     private int[] coord = new int[2];
     CellManager cellManager;
     CellHighlightManager cellHighlightManager;
-    public static event Action Update;
+    public static event Action UpdateHighlights;
     TileManager tileManager;
     TileHighlightManager tileHighlightManager;
     BoardManager boardManager;
@@ -25,8 +25,8 @@ public class BoardButton : MonoBehaviour
         if (tileManager == null) { Debug.LogWarning("tits " + coord[0].ToString() + " " + coord[1].ToString()); }
         if (tileHighlightManager == null) { Debug.LogWarning("dick " + coord[0].ToString() + " " + coord[1].ToString()); }
         if (boardManager == null) { Debug.LogWarning("cock " + coord[0].ToString() + " " + coord[1].ToString()); }
-        Update += UpdateHighlight;
-        Update += tileHighlightManager.UpdateTileHighlight;
+        UpdateHighlights += UpdateHighlight;
+        UpdateHighlights += tileHighlightManager.UpdateTileHighlight;
     }
 
     private void Start()
@@ -70,8 +70,8 @@ public class BoardButton : MonoBehaviour
                 cellManager.UpdatePiece(GetPlayerPiece());
                 GameManager.instance.previousTile = coord[0];
                 GameManager.instance.previousCell = coord[1];
-                Update += UpdateHighlight;
-                Update?.Invoke();
+                UpdateHighlights += UpdateHighlight;
+                UpdateHighlights?.Invoke();
                 GameManager.instance.game.moves.LastMove().AddMove(coord[0], coord[1], GameManager.instance.board.Clone(), properties);
                 GameManager.instance.currentMove = GameManager.instance.game.moves.LastMove().GetPosition();
                 MovesListManager.UpdateMoves?.Invoke();
@@ -100,8 +100,8 @@ public class BoardButton : MonoBehaviour
                 cellManager.UpdatePiece(GetPlayerPiece());
                 GameManager.instance.previousTile = coord[0];
                 GameManager.instance.previousCell = coord[1];
-                Update += UpdateHighlight;
-                Update?.Invoke();
+                UpdateHighlights += UpdateHighlight;
+                UpdateHighlights?.Invoke();
                 GameManager.instance.game.moves.GetMove(GameManager.instance.currentMove).AddMove(coord[0], coord[1], GameManager.instance.board.Clone(), properties, GameManager.instance.currentMove);
                 MovesListManager.UpdateMoves?.Invoke();
                 break;
