@@ -50,7 +50,7 @@ public class Board
         board = new int[Enum.GetValues(typeof(PosValue)).Length]; // all zero (not won, spaces are blank)
         isPlayerWhite = true; // white player
         currentTile = 9;
-        editValue = 0;
+        editValue = BoardEdit.DELETE;
     }
 
     public Board(int[] board, bool isPlayerWhite, int currentTile, BoardEdit editValue)
@@ -158,9 +158,9 @@ public class Board
 
     public int WhoWonTile(int tile)
     {
-        if((int)Math.Floor((decimal)board[tile] / (decimal)PosValue.WON_TILE) > 0)
+        if((int)Math.Floor(board[tile] / (decimal)PosValue.WON_TILE) > 0)
         {
-            return (int)Math.Floor((decimal)board[tile] / (decimal)PosValue.WON_TILE);
+            return (int)Math.Floor(board[tile] / (decimal)PosValue.WON_TILE);
         }
 
         for (int i = 0; i < WINNING_CONFIGURATIONS.GetLength(0) ; i++)
@@ -169,7 +169,7 @@ public class Board
             for (int configNum = 0; configNum < WINNING_CONFIGURATIONS.GetLength(1); configNum++)
             {
                 currentConfiguration[configNum] = board[tile] % ((int)WINNING_CONFIGURATIONS[i, configNum] * 3);
-                currentConfiguration[configNum] = (int)Math.Floor((decimal)currentConfiguration[configNum] / (decimal)WINNING_CONFIGURATIONS[i, configNum]);
+                currentConfiguration[configNum] = (int)Math.Floor(currentConfiguration[configNum] / (decimal)WINNING_CONFIGURATIONS[i, configNum]);
                 if (currentConfiguration[configNum] == (int)Player.NONE || (configNum > 0 && currentConfiguration[configNum] != currentConfiguration[configNum - 1]))
                 {
                     break;

@@ -107,12 +107,12 @@ public class BoardButton : MonoBehaviour
                 break;
             case GameManager.BoardState.BOARD_EDITOR:
                 GameManager.instance.board.SetPiece(coord[0], coord[1]);
-                var value = (int)GameManager.instance.board.editValue;
+                var value = GameManager.instance.board.editValue;
                 if (Input.GetKey(KeyCode.LeftAlt))
                 {
-                    if (value == 1 || value == 2) // white, black
+                    if (value == Board.BoardEdit.WHITE || value == Board.BoardEdit.BLACK)
                     {
-                        GameManager.instance.board.editValue = (Board.BoardEdit)((value == 1) ? 2 : 1);
+                        GameManager.instance.board.editValue = (value == Board.BoardEdit.WHITE) ? Board.BoardEdit.BLACK : Board.BoardEdit.WHITE;
                         GameManager.instance.board.currentTile = GameManager.instance.board.IsTileFull(coord[1]) ? 9 : coord[1];
                     }
                 }
