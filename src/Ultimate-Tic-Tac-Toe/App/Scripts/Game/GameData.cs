@@ -156,15 +156,14 @@ public class MoveNode
 
     public MoveNode AddMove(int tile, int cell, Board board, MoveProperties properties, List<int> position)
     {
-        MoveNode currentMove = GetMove(position);
-        MoveNode parent = currentMove;
+        MoveNode parent = GetMove(position);
 
         if(parent.nextMoves.Count == 1)
         {
             if (parent.nextMoves[0].cell == cell && parent.nextMoves[0].tile == tile && parent.nextMoves[0].board.Equals(board))
             {
                 position[position.Count - 1]++;
-                return currentMove.NextMove();
+                return parent.NextMove();
             }
         }
         else
